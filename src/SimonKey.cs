@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SimonKey : MonoBehaviour {
+	public AudioPlay audioPlayScript;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
