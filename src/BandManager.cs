@@ -17,9 +17,22 @@ public class BandManager : MonoBehaviour {
 
 	public void selectCharacter(GameObject placeHolder)
 	{
+		if (guiManager.showCharacterSelection ()) {
+			currentPlaceHolder = placeHolder;
+		}
 	}
 
 	public void onCharacterSelection(GameObject newCharacter)
 	{		
+		if (currentPlaceHolder == null) {
+			return;
+		}
+		CreadorContainerBehaviour slot = currentPlaceHolder.GetComponent<CreadorContainerBehaviour> ();
+		CreadorBehaviour character = Instantiate (newCharacter).GetComponent<CreadorBehaviour> ();
+		character.transform.SetParent (currentPlaceHolder.transform);
+		character.transform.localPosition = new Vector3 (0, 0, 0);
+		character.musicBtn = slot.Creador.musicBtn;
+		Destroy (slot.Creador.gameObject);
+		slot.Creador = character;
 	}
 }

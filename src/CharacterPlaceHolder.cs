@@ -16,5 +16,6 @@ public class CharacterPlaceHolder : MonoBehaviour {
 
 	void OnMouseDown()
 	{
+		bandManager.selectCharacter (gameObject);
 	}
 }

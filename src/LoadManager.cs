@@ -103,6 +103,7 @@ public class LoadManager : MonoBehaviour {
 
 		StartCoroutine(LoadLevel());
 		StartCoroutine(WaitForMinTime());
+		StartCoroutine(WriteCargando());
 		
 		
     	
