@@ -99,9 +99,8 @@ namespace UnityEngine
 	// A plain orthographic projection from the camera's position, looking along +z.
 	public class Camera : Behaviour
 	{
-		float? fixedAspect;
 		public float orthographicSize = 5;
-		public float aspect { get => fixedAspect ?? (float)Screen.width / Screen.height; set => fixedAspect = value; }
+		public float aspect => (float)Screen.width / Screen.height;
 		public static Camera main => Engine.Live<Camera>().FirstOrDefault();
 
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position + new Vector3((p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect,
