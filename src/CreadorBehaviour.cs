@@ -40,6 +40,10 @@ public class CreadorBehaviour : MonoBehaviour {
 
 		this.originalPosition = new Vector3 (0, 0, 0);
 	}
+
+	void OnDestroy () {
+		this.musicBtn.MusicBtnPressed -= OnMusicButtonPressed;
+	}
 	
 	private IEnumerator RandomTrigger()
 	{

@@ -191,7 +191,7 @@ public class SimonGameManager : MonoBehaviour {
 			print ("pianolog: NO ES MOMENTO DE TOCAR!");
 			return false;
 		}
-		if(playingFase!=null){
+		if(playingFase!=null && playingHeader<playingFase.Count){
 			if((int)playingFase[playingHeader]==note){
 				playingHeader++;
 				while(playingHeader < playingFase.Count && (int)playingFase[playingHeader]==0){

@@ -97,7 +97,7 @@ public class SongsManager : MonoBehaviour
 
 	public void playRandom()
 	{
-		play ((int)(UnityEngine.Random.value * (songs.Count - 1)));
+		play (UnityEngine.Random.Range (0, songs.Count));
 	}
 
 	public void play(Song song)

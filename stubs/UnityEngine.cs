@@ -25,7 +25,7 @@ namespace UnityEngine
 		{
 			obj.destroyed = true;
 			if (obj is GameObject g) {
-				foreach (Component c in g.comps) c.destroyed = true;
+				foreach (Component c in g.comps) { c.destroyed = true; (c as MonoBehaviour)?.Send("OnDestroy"); }
 				foreach (Transform child in g.transform) Destroy(child.gameObject);
 			}
 		}
@@ -160,6 +160,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
+			if (destroyed) throw new NullReferenceException(GetType().Name + " has been destroyed");
 			var c = new Coroutine { owner = this, routine = routine };
 			Engine.routines.Add(c);
 			c.Step();

@@ -126,6 +126,7 @@ public class JobTests
 		Do("wait 5.1");
 		Assert.True(audio.isPlaying);
 		Assert.NotEqual("Rock", audio.clip.name);
+		Assert.Contains("Rock", Enumerable.Range(0, 30).Select(_ => { Do("call SongsManager playRandom"); return audio.clip.name; }));
 		Do("call SongsManager stop");
 		Assert.False(audio.isPlaying);
 		Assert.Equal(0.6f, AvatarsManager.danceSpeed);
@@ -211,7 +212,7 @@ public class JobTests
 			Assert.Equal(phase, KeyPlays() - before);
 			Assert.False(simon.enabled);
 			Assert.True(Active("RepeatButton"));
-			Do(notes.Take(phase).Select(n => "touch " + n).ToArray());
+			Do(notes.Take(phase).Append("Re").Select(n => "touch " + n).ToArray());
 			Until(() => simon.enabled || Active("NextLevelButton"));
 		}
 		Assert.Equal(3, PlayerPrefs.GetInt("0-0-stars"));
@@ -224,6 +225,7 @@ public class JobTests
 		Assert.Equal(1, KeyPlays() - started);
 		Do("call SimonGameGui quitGame");
 		Assert.True(Active("levelsScreen"));
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
