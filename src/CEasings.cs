@@ -12,7 +12,7 @@ public static class CEasings {
 	// Eases a fraction clamped to 0..1; 1 gives exactly 1.
 	public static float Interpolate(float p, Functions function)
 	{
-		p = Mathf.Lerp (0, 1, p);
+		p = Mathf.Clamp01 (p);
 		switch (function) {
 		case Functions.QuadraticIn:
 			return p * p;

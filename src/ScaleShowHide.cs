@@ -14,7 +14,7 @@ public class ScaleShowHide : MonoBehaviour {
 	void Update () {
 		if (timer < time) {
 			timer += Time.deltaTime;
-			float p = Mathf.Lerp (0, 1, timer / time);
+			float p = Mathf.Clamp01 (timer / time);
 			transform.localScale = scale * (showing ? p : 1 - p);
 			if (!showing && p >= 1) {
 				gameObject.SetActive (false);

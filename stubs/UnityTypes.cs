@@ -52,7 +52,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+		public static float Clamp01(float value) => Math.Clamp(value, 0, 1);
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
 
 	public static class Random
