@@ -199,7 +199,7 @@ public class SimonGameManager : MonoBehaviour {
 				}
 			}else{
 				gameGui.playerLoose();
-				print ("pianolog:  toco:" + note + " y se esperaba:" + (int)playingFase[playingHeader]);
+				print ("pianolog:  toco:" + note + " y se esperaba:" + playingFase[playingHeader]);
 				lifes--;
 				lifeCounter.setTo(lifes);
 			}
